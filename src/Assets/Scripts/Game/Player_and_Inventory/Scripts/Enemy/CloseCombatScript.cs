@@ -1,0 +1,132 @@
+using UnityEngine;
+
+public class CloseCombatScript : MonoBehaviour
+{
+   
+    public GameObject Mob;
+    public GameObject MobWeapon;
+    public GameObject Player;
+    public Rigidbody2D Moob;
+    public float speed = 6f;
+    public float MobHealth = 10f;
+    public float MobDamage = 2f;
+    public LayerMask Layer;
+    
+    
+    bool search = false;
+
+    float DistancePlayer;
+    
+    Vector2 directionplayer;
+    Vector2 lastdirectionplayer;
+    Vector2 lastplayerposition;
+
+    RaycastHit2D hit;
+
+    Animator anim;
+    // Start is called before the first frame update
+    void Start()
+    {
+        anim = GetComponent<Animator>();
+        Player = GameObject.FindGameObjectWithTag("Player");
+    }
+
+    // Update is called once per frame
+
+    void Update()
+    {
+        directionplayer.x = Player.transform.position.x - transform.position.x;
+        directionplayer.y = Player.transform.position.y - transform.position.y;
+
+        DistancePlayer = Mathf.Sqrt(directionplayer.x * directionplayer.x + directionplayer.y * directionplayer.y);
+
+        float rotateZ0 = Mathf.Atan2(directionplayer.y, directionplayer.x) * Mathf.Rad2Deg;
+        if (rotateZ0 < 90 && rotateZ0 > -90)
+        {
+            Vector3 playerScale = transform.localScale;
+            playerScale.x = Mathf.Abs(playerScale.x);
+
+            transform.localScale = playerScale;
+        
+            playerScale = MobWeapon.transform.localScale;
+            playerScale.y = Mathf.Abs(playerScale.y);
+            playerScale.x = Mathf.Abs(playerScale.x);
+
+            MobWeapon.transform.localScale = playerScale;
+
+        }
+        else
+        {
+            Vector3 playerScale = transform.localScale;
+            playerScale.x = -Mathf.Abs(playerScale.x);
+
+            transform.localScale = playerScale;
+        
+            playerScale = MobWeapon.transform.localScale;
+            playerScale.y = -Mathf.Abs(playerScale.y);
+            playerScale.x = -Mathf.Abs(playerScale.x);
+
+            MobWeapon.transform.localScale = playerScale;
+        }
+
+        hit = Physics2D.Raycast(Mob.transform.position, directionplayer, Layer);
+
+        if (hit.collider.tag == "Player")
+        {
+           
+            if (DistancePlayer >= 1f) 
+            {
+                anim.SetBool("Run", true);
+                Moob.MovePosition(Moob.position + directionplayer/Mathf.Sqrt(directionplayer.x*directionplayer.x+ directionplayer.y*directionplayer.y) * speed * Time.fixedDeltaTime);
+            }
+            else
+            {
+                anim.SetBool("Run", false);
+            }
+            if (DistancePlayer <= 0.5) 
+            {
+                anim.SetBool("Run", true);
+
+                Moob.MovePosition(Moob.position - directionplayer * speed * Time.fixedDeltaTime);
+            }
+            else
+            {
+                anim.SetBool("Run", false);
+            }
+            
+            float rotateZ = Mathf.Atan2(directionplayer.y, directionplayer.x) * Mathf.Rad2Deg;
+            MobWeapon.transform.rotation = Quaternion.Euler(0.0f, 0.0f, rotateZ);
+
+            lastplayerposition = Player.transform.position;
+            
+            search = true;
+        }
+        else
+        {
+            if (search)
+            {
+                lastdirectionplayer.x = lastplayerposition.x - Mob.transform.position.x;
+                lastdirectionplayer.y = lastplayerposition.y - Mob.transform.position.y;
+
+                if (lastdirectionplayer.x * lastdirectionplayer.x + lastdirectionplayer.y * lastdirectionplayer.y > 1)
+                {
+                    Moob.MovePosition(Moob.position + lastdirectionplayer/Mathf.Sqrt(lastdirectionplayer.x*lastdirectionplayer.x+ lastdirectionplayer.y*lastdirectionplayer.y) * speed * Time.fixedDeltaTime);
+                    anim.SetBool("Run", true);
+
+                }
+                else
+                {
+                    anim.SetBool("Run", false);
+                    search = false;
+                }
+
+
+            }
+        }
+
+        
+
+    }
+
+   
+}

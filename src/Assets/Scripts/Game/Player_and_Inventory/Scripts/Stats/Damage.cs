@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class Have_Damage : MonoBehaviour
+{
+
+    public int Damage = 2;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        Have_Health victiom= collision.GetComponent<Have_Health>();
+        if (victiom!=null)
+        {
+            victiom.TakeDamage(Damage);
+        }
+       
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
