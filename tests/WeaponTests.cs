@@ -126,4 +126,55 @@ public class WeaponTests : SceneTest
         Assert.True(sword.transform.localScale.y < 0);
         Assert.True((sword.transform.rotation * new Vector3(1, 0, 0)).x < -0.99f);
     }
+
+    static Rigidbody2D Projectile(string name, float x, float y)
+    {
+        GameObject obj = Make(name, x, y, tag: name);
+        Box(obj, false, 0.2f, 0.2f);
+        return obj.AddComponent<Rigidbody2D>();
+    }
+
+    [Fact]
+    public void BulletsFlyUntilTheyHitOrTheirTimerEnds()
+    {
+        Box(Make("Player", 0, 2, tag: "Player"));
+        Box(Make("Wall", 0, 5));
+        Rigidbody2D body = Projectile("Bulet", 0, 0);
+        Bulet bulet = body.gameObject.AddComponent<Bulet>();
+        bulet.Bullet = body;
+        Rigidbody2D gunBody = Projectile("Gun_Bulet", 10, 0);
+        Gun_Bulet gunBulet = gunBody.gameObject.AddComponent<Gun_Bulet>();
+        gunBulet.Bulet = gunBody;
+        gunBulet.BuletSpeed = 300;
+        gunBulet.TimerToDestroy = 0.3f;
+
+        Run(0.5f);
+        Assert.Equal(1, Count("Bulet"));
+        Assert.Equal(3, body.position.y, 3);
+        Assert.Equal(0, Count("Gun_Bulet"));
+        Run(0.3f);
+        Assert.Equal(0, Count("Bulet"));
+    }
+
+    [Fact]
+    public void RocketSteersToAnEnemyAndLeavesABoomThatFades()
+    {
+        Rigidbody2D body = Projectile("Rocet", 0, 0);
+        Rocet rocket = body.gameObject.AddComponent<Rocet>();
+        rocket.Rocett = body;
+        rocket.BuletSpeed = 200;
+        rocket.TimerToDestroy = 10;
+        rocket.BOOM = Prefab("Boom", "Boom");
+        rocket.BOOM.AddComponent<Boom>();
+        Box(Make("Mob", -3, 3, tag: "Enemy"));
+        Box(Make("Wall", 0, 5));
+
+        Run(0.04f);
+        Assert.True(body.angularVelocity > 0);
+        Run(1.3f);
+        Assert.Equal(0, Count("Rocet"));
+        Assert.Equal(1, Count("Boom"));
+        Run(1.3f);
+        Assert.Equal(0, Count("Boom"));
+    }
 }

@@ -40,6 +40,16 @@ public abstract class SceneTest
         return Make(name, 0, 0, prefabs, tag);
     }
 
+    // A closed room of walls around the origin, for the mobs' rays to hit.
+    protected static void Walls(float half)
+    {
+        for (int side = -1; side <= 1; side += 2)
+        {
+            Box(Make("Wall", side * half, 0, tag: "Wall"), false, 1, 2 * half + 1);
+            Box(Make("Wall", 0, side * half, tag: "Wall"), false, 2 * half + 1, 1);
+        }
+    }
+
     protected static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
     protected static void Run(float seconds)
