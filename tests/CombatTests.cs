@@ -1,0 +1,109 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class CombatTests : SceneTest
+{
+    static GameObject Target(float x, float y)
+    {
+        GameObject player = Make("Player", x, y, tag: "Player");
+        Box(player);
+        return player;
+    }
+
+    // A mob on layer 2, as the level holds them, with its weapon; Layer is the reach of its rays.
+    static T Mob<T>(float x, float y, out Rigidbody2D body, out GameObject weapon) where T : MonoBehaviour
+    {
+        GameObject mob = Make(typeof(T).Name, x, y, tag: "Enemy");
+        mob.layer = 2;
+        Box(mob);
+        mob.AddComponent<Animator>();
+        body = mob.AddComponent<Rigidbody2D>();
+        weapon = Make("Weapon", 0, 0, mob);
+        return mob.AddComponent<T>();
+    }
+
+    [Fact]
+    public void DamageTakesHealthThatRegeneratesUpToTheMaximum()
+    {
+        GameObject target = Make("Target");
+        Box(target);
+        Have_Health health = target.AddComponent<Have_Health>();
+        health.TimeRegeneration = 0.1f;
+        health.Regenerationwalue = 1;
+        GameObject blade = Make("Blade", 5, 0);
+        Box(blade, true);
+        blade.AddComponent<Rigidbody2D>();
+        blade.AddComponent<Have_Damage>().Damage = 5;
+        Run(0.02f);
+
+        blade.transform.position = target.transform.position;
+        Run(0.06f);
+        Assert.Equal(15, health.Health_Now);
+        Run(1f);
+        Assert.Equal(20, health.Health_Now);
+    }
+
+    [Fact]
+    public void AMobDiesIntoItsLootAndThePlayerIntoSceneOne()
+    {
+        Have_Health mob = Make("Mob", 3, 4, tag: "Enemy").AddComponent<Have_Health>();
+        mob.Loot = Prefab("Loot", "Loot");
+        Have_Health player = Make("Player", tag: "Player").AddComponent<Have_Health>();
+        Run(0.02f);
+
+        mob.TakeDamage(25);
+        Run(0.02f);
+        Assert.Equal(0, Count("Enemy"));
+        Assert.True(GameObject.FindGameObjectWithTag("Loot").transform.position == new Vector3(3, 4, 0));
+
+        player.TakeDamage(25);
+        Assert.True(Engine.Frame());
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void MeleeMobChasesThePlayerItSeesThenGoesWhereItLastSawIt()
+    {
+        Walls(10);
+        Box(Make("Pillar", -3, 0), false, 1, 8);
+        GameObject player = Target(0, 0);
+        CloseCombatScript mob = Mob<CloseCombatScript>(6, 0, out Rigidbody2D body, out GameObject weapon);
+        mob.Mob = mob.gameObject;
+        mob.MobWeapon = weapon;
+        mob.Moob = body;
+        mob.Layer = 256;
+
+        Run(0.4f);
+        Assert.Equal(6 - 20 * 0.12f, body.position.x, 3);
+        Assert.True((weapon.transform.rotation * new Vector3(1, 0, 0)).x < -0.99f);
+
+        player.transform.position = new Vector3(-6, 0, 0);
+        Run(1f);
+        Assert.InRange(body.position.x, 0.85f, 1f);
+        Assert.True(mob.GetComponent<Animator>().GetBool("Run") == false);
+    }
+
+    [Fact]
+    public void RangedMobKeepsFiveToTenFromThePlayerAndFires()
+    {
+        Walls(20);
+        GameObject player = Target(0, 0);
+        RangedCombatScript mob = Mob<RangedCombatScript>(15, 0, out Rigidbody2D body, out GameObject weapon);
+        mob.Mob = mob.gameObject;
+        mob.Weapon = weapon;
+        mob.ShoutDot = Make("ShoutDot", 0.5f, 0, weapon).transform;
+        mob.Bulet = Prefab("Bulet", "Bulet");
+        mob.Moob = body;
+        mob.Layer = 256;
+        mob.starttime = 0.5f;
+
+        Run(1.5f);
+        Assert.InRange(body.position.x, 9.9f, 10f);
+        Assert.Equal(3, Count("Bulet"));
+
+        player.transform.position = new Vector3(12, 0, 0);
+        Run(1f);
+        Assert.InRange(12 - body.position.x, 5f, 5.1f);
+    }
+}
