@@ -106,4 +106,64 @@ public class CombatTests : SceneTest
         Run(1f);
         Assert.InRange(12 - body.position.x, 5f, 5.1f);
     }
+
+    static N_RangedCombatcript NewRangedMob(float x, float y)
+    {
+        N_RangedCombatcript mob = Mob<N_RangedCombatcript>(x, y, out Rigidbody2D body, out GameObject weapon);
+        mob.Weapon = weapon;
+        mob.ShoutDot = Make("ShoutDot", 0.5f, 0, weapon).transform;
+        mob.Bulet = Prefab("Bulet", "Bulet");
+        mob.Moob = body;
+        mob.Layer = 256;
+        mob.starttime = 0.5f;
+        return mob;
+    }
+
+    static N_CloseCombatScript NewMeleeMob(float x, float y)
+    {
+        N_CloseCombatScript mob = Mob<N_CloseCombatScript>(x, y, out Rigidbody2D body, out GameObject weapon);
+        mob.Weapon = weapon;
+        mob.Moob = body;
+        mob.Layer = 256;
+        return mob;
+    }
+
+    [Fact]
+    public void NewMeleeMobChasesThePlayerOrJoinsARangedAllyThatSeesIt()
+    {
+        Walls(10);
+        Box(Make("Pillar", 2, 0), false, 1, 3);
+        Target(0, 0);
+        NewRangedMob(0, 5);
+        N_CloseCombatScript hidden = NewMeleeMob(5, 0);
+        N_CloseCombatScript seeing = NewMeleeMob(-5, 0);
+
+        Run(0.1f);
+        Assert.Equal(-5 + 5 * 0.12f, seeing.transform.position.x, 3);
+        Assert.True(seeing.SeePlayer && !hidden.SeePlayer);
+        Vector2 moved = (Vector2)hidden.transform.position - new Vector2(5, 0);
+        Assert.True(moved.x < -0.3f && moved.y > 0.3f);
+    }
+
+    [Fact]
+    public void NewRangedMobKeepsTwoToFiveAndFiresThenSearchesAndWanders()
+    {
+        Walls(10);
+        Box(Make("Pillar", -3, 0), false, 1, 3);
+        GameObject player = Target(0, 0);
+        NewMeleeMob(0, -8);
+        N_RangedCombatcript mob = NewRangedMob(8, 0);
+
+        Run(1f);
+        Assert.InRange(mob.transform.position.x, 4.88f, 5f);
+        Assert.Equal(2, Count("Bulet"));
+
+        player.transform.position = new Vector3(-6, 0, 0);
+        Run(0.8f);
+        Assert.False(mob.GoToLast);
+        Vector2 searched = mob.transform.position;
+        Assert.True(searched.magnitude < 1.1f);
+        Run(3f);
+        Assert.True(((Vector2)mob.transform.position - searched).magnitude > 0.1f);
+    }
 }

@@ -40,13 +40,15 @@ public abstract class SceneTest
         return Make(name, 0, 0, prefabs, tag);
     }
 
-    // A closed room of walls around the origin, for the mobs' rays to hit.
+    // A closed room of wall pieces around the origin, for the mobs' rays to hit.
     protected static void Walls(float half)
     {
-        for (int side = -1; side <= 1; side += 2)
+        for (float t = -half; t <= half; t++)
         {
-            Box(Make("Wall", side * half, 0, tag: "Wall"), false, 1, 2 * half + 1);
-            Box(Make("Wall", 0, side * half, tag: "Wall"), false, 2 * half + 1, 1);
+            Box(Make("Wall", t, -half, tag: "Wall"));
+            Box(Make("Wall", t, half, tag: "Wall"));
+            Box(Make("Wall", -half, t, tag: "Wall"));
+            Box(Make("Wall", half, t, tag: "Wall"));
         }
     }
 

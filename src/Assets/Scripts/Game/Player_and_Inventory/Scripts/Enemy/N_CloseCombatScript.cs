@@ -156,7 +156,8 @@ public class N_CloseCombatScript : MonoBehaviour
             for (int i = 0; i < Filter.Length; i++)
             {
 
-                if (Filter[i].GetComponent<N_RangedCombatcript>().SeePlayer)
+                N_RangedCombatcript ally = Filter[i].GetComponent<N_RangedCombatcript>();
+                if (ally != null && ally.SeePlayer)
                 {
 
                     Debug.Log("2.1");

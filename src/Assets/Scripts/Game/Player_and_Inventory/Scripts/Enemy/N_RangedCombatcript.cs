@@ -179,7 +179,8 @@ public class N_RangedCombatcript : MonoBehaviour
                 {
                     if (Filter[i] != this.gameObject)
                     {
-                        if (Filter[i].GetComponent<N_RangedCombatcript>().SeePlayer)
+                        N_RangedCombatcript ally = Filter[i].GetComponent<N_RangedCombatcript>();
+                        if (ally != null && ally.SeePlayer)
                         {
                             Debug.Log("2.1");
                             hit = Physics2D.Raycast(transform.position, new Vector2(Filter[i].transform.position.x - transform.position.x,
