@@ -19,7 +19,6 @@ namespace UnityEngine
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator *(float d, Vector2 a) => a * d;
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
@@ -39,7 +38,7 @@ namespace UnityEngine
         public static Vector3 up => new Vector3(0, 1, 0);
         public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
 
-        public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+        internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
@@ -61,7 +60,7 @@ namespace UnityEngine
         }
 
         System.Numerics.Quaternion Numerics => new System.Numerics.Quaternion(x, y, z, w);
-        public static Quaternion identity => new Quaternion(System.Numerics.Quaternion.Identity);
+        internal static Quaternion identity => new Quaternion(System.Numerics.Quaternion.Identity);
 
         // Degrees; turns about z, then x, then y.
         public static Quaternion Euler(float x, float y, float z)

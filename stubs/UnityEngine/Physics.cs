@@ -6,8 +6,7 @@ namespace UnityEngine
 {
     public enum ForceMode2D
     {
-        Force,
-        Impulse
+        Force
     }
 
     public struct LayerMask
@@ -30,7 +29,7 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            velocity += mode == ForceMode2D.Force ? force * Time.fixedDeltaTime : force;
+            velocity += force * Time.fixedDeltaTime;
         }
 
         public void AddRelativeForce(Vector2 relativeForce) => AddForce(transform.rotation * relativeForce);

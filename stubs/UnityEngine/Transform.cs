@@ -7,7 +7,7 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
+        internal Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
         readonly List<Transform> children = new List<Transform>();
 
