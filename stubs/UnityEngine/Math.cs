@@ -35,7 +35,7 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 up => new Vector3(0, 1, 0);
+        internal static Vector3 up => new Vector3(0, 1, 0);
         public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
 
         internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
