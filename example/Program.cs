@@ -195,13 +195,13 @@ static class Program
             N_CloseCombatScript melee = mob.AddComponent<N_CloseCombatScript>();
             melee.Weapon = weapon;
             melee.Moob = body;
-            melee.Layer = 256;
+            melee.Layer = 1;
             return mob;
         }
         N_RangedCombatcript ranged = mob.AddComponent<N_RangedCombatcript>();
         ranged.Weapon = weapon;
         ranged.Moob = body;
-        ranged.Layer = 256;
+        ranged.Layer = 1;
         ranged.ShoutDot = Make("ShoutDot", 1, 0, weapon).transform;
         ranged.Bulet = bullet;
         ranged.starttime = 1;

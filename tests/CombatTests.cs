@@ -11,7 +11,7 @@ public class CombatTests : SceneTest
         return player;
     }
 
-    // A mob on layer 2, as the level holds them, with its weapon; Layer is the reach of its rays.
+    // A mob on layer 2, as the level holds them, with its weapon; the callers set its rays to Layer 1, the Default layer.
     static T Mob<T>(float x, float y, out Rigidbody2D body, out GameObject weapon) where T : MonoBehaviour
     {
         GameObject mob = Make(typeof(T).Name, x, y, tag: "Enemy");
@@ -72,10 +72,11 @@ public class CombatTests : SceneTest
         mob.Mob = mob.gameObject;
         mob.MobWeapon = weapon;
         mob.Moob = body;
-        mob.Layer = 256;
+        mob.Layer = 1;
 
         Run(0.4f);
         Assert.Equal(6 - 20 * 0.12f, body.position.x, 3);
+        Assert.True(mob.GetComponent<Animator>().GetBool("Run"));
         Assert.True((weapon.transform.rotation * new Vector3(1, 0, 0)).x < -0.99f);
 
         player.transform.position = new Vector3(-6, 0, 0);
@@ -95,10 +96,12 @@ public class CombatTests : SceneTest
         mob.ShoutDot = Make("ShoutDot", 0.5f, 0, weapon).transform;
         mob.Bulet = Prefab("Bulet", "Bulet");
         mob.Moob = body;
-        mob.Layer = 256;
+        mob.Layer = 1;
         mob.starttime = 0.5f;
 
-        Run(1.5f);
+        Run(0.5f);
+        Assert.True(mob.GetComponent<Animator>().GetBool("Run"));
+        Run(1f);
         Assert.InRange(body.position.x, 9.9f, 10f);
         Assert.Equal(3, Count("Bulet"));
 
@@ -114,7 +117,7 @@ public class CombatTests : SceneTest
         mob.ShoutDot = Make("ShoutDot", 0.5f, 0, weapon).transform;
         mob.Bulet = Prefab("Bulet", "Bulet");
         mob.Moob = body;
-        mob.Layer = 256;
+        mob.Layer = 1;
         mob.starttime = 0.5f;
         return mob;
     }
@@ -124,7 +127,7 @@ public class CombatTests : SceneTest
         N_CloseCombatScript mob = Mob<N_CloseCombatScript>(x, y, out Rigidbody2D body, out GameObject weapon);
         mob.Weapon = weapon;
         mob.Moob = body;
-        mob.Layer = 256;
+        mob.Layer = 1;
         return mob;
     }
 
@@ -165,5 +168,32 @@ public class CombatTests : SceneTest
         Assert.True(searched.magnitude < 1.1f);
         Run(3f);
         Assert.True(((Vector2)mob.transform.position - searched).magnitude > 0.1f);
+    }
+
+    // With Layer 0, Nothing, a mob's rays find nothing; in the open, neither does its ray toward an ally.
+    [Fact]
+    public void InTheOpenMobsWhoseRaysFindNothingStandWanderOrJoinAnAlly()
+    {
+        Target(0, 0);
+        CloseCombatScript melee = Mob<CloseCombatScript>(0, -5, out Rigidbody2D body, out GameObject weapon);
+        melee.Mob = melee.gameObject;
+        melee.MobWeapon = weapon;
+        melee.Moob = body;
+        RangedCombatScript ranged = Mob<RangedCombatScript>(0, 6, out body, out weapon);
+        ranged.Mob = ranged.gameObject;
+        ranged.Weapon = weapon;
+        ranged.Moob = body;
+        N_CloseCombatScript newMelee = NewMeleeMob(5, 0);
+        N_RangedCombatcript newRanged = NewRangedMob(-5, 0);
+        newMelee.Layer = newRanged.Layer = 0;
+
+        Run(1f);
+        Assert.True(melee.transform.position == new Vector3(0, -5, 0) && ranged.transform.position == new Vector3(0, 6, 0));
+        Assert.True(newMelee.transform.position != new Vector3(5, 0, 0) && newRanged.transform.position != new Vector3(-5, 0, 0));
+
+        NewRangedMob(5, 5);
+        Vector3 start = newMelee.transform.position;
+        Run(0.1f);
+        Assert.True(newMelee.transform.position.y - start.y > 0.4f);
     }
 }

@@ -61,6 +61,7 @@ public class PlayerTests : SceneTest
         string[] lines = File.ReadAllLines("Save.txt");
         Assert.Contains($"Watering_Can {count + 1}", lines);
         Assert.Equal(save.Contains("Key 5"), lines.Contains("Key 5"));
+        Assert.Equal(save.Contains("Key 5") ? 2 : 1, lines.Length);
     }
 
     static GameObject Item(string code, float x, float y)

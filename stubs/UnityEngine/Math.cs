@@ -12,6 +12,7 @@ namespace UnityEngine
         }
 
         public static Vector2 up => new Vector2(0, 1);
+        public static Vector2 positiveInfinity => new Vector2(float.PositiveInfinity, float.PositiveInfinity);
         public float magnitude => Mathf.Sqrt(x * x + y * y);
         public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : new Vector2(0, 0);
         internal float this[int axis] => axis == 0 ? x : y;
@@ -82,6 +83,7 @@ namespace UnityEngine
     {
         public const float Rad2Deg = 180f / System.MathF.PI;
         public const float Deg2Rad = System.MathF.PI / 180f;
+        public const float Infinity = float.PositiveInfinity;
 
         public static float Abs(float f) => System.MathF.Abs(f);
         public static float Sqrt(float f) => System.MathF.Sqrt(f);

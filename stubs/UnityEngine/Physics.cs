@@ -104,8 +104,11 @@ namespace UnityEngine
     {
         internal static readonly List<(Collider2D, Collider2D)> pairs = new List<(Collider2D, Collider2D)>();
 
-        // The nearest collider that the ray enters within distance, past those holding the origin and those on layer 2.
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity)
+        const int DefaultRaycastLayers = ~(1 << 2);
+
+        // The nearest collider on a layer of layerMask (all but 2, "Ignore Raycast", by default) that the ray enters
+        // within distance, past those holding the origin.
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             RaycastHit2D hit = default;
             Vector2 unit = direction.normalized;
@@ -113,7 +116,7 @@ namespace UnityEngine
             {
                 var (min, max) = collider.Box;
                 bool holds = origin.x >= min.x && origin.x <= max.x && origin.y >= min.y && origin.y <= max.y;
-                if (collider.gameObject.layer == 2 || holds)
+                if ((layerMask & 1 << collider.gameObject.layer) == 0 || holds)
                 {
                     continue;
                 }

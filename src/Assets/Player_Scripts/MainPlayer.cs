@@ -85,7 +85,7 @@ public class MainPlayer : MonoBehaviour
         {
             file.Close();
             file = new StreamReader("Save.txt");
-            col = file.ReadToEnd().Length + 1;
+            col = line + 1;
             file.Close();
             file = new StreamReader("Save.txt");
             LinesInFile[line] = Kode + " " + number;
@@ -94,7 +94,7 @@ public class MainPlayer : MonoBehaviour
         {
             file.Close();
             file = new StreamReader("Save.txt");
-            col = file.ReadToEnd().Length;
+            col = line;
         }
 
         file.Close();

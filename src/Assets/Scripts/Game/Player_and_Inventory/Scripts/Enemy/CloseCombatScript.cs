@@ -69,9 +69,9 @@ public class CloseCombatScript : MonoBehaviour
             MobWeapon.transform.localScale = playerScale;
         }
 
-        hit = Physics2D.Raycast(Mob.transform.position, directionplayer, Layer);
+        hit = Physics2D.Raycast(Mob.transform.position, directionplayer, Mathf.Infinity, Layer);
 
-        if (hit.collider.tag == "Player")
+        if (hit.collider != null && hit.collider.tag == "Player")
         {
            
             if (DistancePlayer >= 1f) 
@@ -89,7 +89,7 @@ public class CloseCombatScript : MonoBehaviour
 
                 Moob.MovePosition(Moob.position - directionplayer * speed * Time.fixedDeltaTime);
             }
-            else
+            else if (DistancePlayer < 1f)
             {
                 anim.SetBool("Run", false);
             }

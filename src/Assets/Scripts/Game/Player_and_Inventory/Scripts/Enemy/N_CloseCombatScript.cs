@@ -127,8 +127,8 @@ public class N_CloseCombatScript : MonoBehaviour
         directionplayer.y = Player.transform.position.y - transform.position.y;
         float rotateZ = Mathf.Atan2(directionplayer.y, directionplayer.x) * Mathf.Rad2Deg;
 
-        hit = Physics2D.Raycast(transform.position, directionplayer, Layer);
-        if (hit.collider.tag == "Player")
+        hit = Physics2D.Raycast(transform.position, directionplayer, Mathf.Infinity, Layer);
+        if (hit.collider != null && hit.collider.tag == "Player")
         {
            
             WEAPON(new Vector2(Player.transform.position.x - transform.position.x, Player.transform.position.y - transform.position.y), true);
@@ -164,7 +164,7 @@ public class N_CloseCombatScript : MonoBehaviour
                     hit = Physics2D.Raycast( transform.position, new Vector2(Filter[i].transform.position.x - transform.position.x,
                         Filter[i].transform.position.y - transform.position.y));
 
-                    Vector2 DirectionF = new Vector2(hit.transform.position.x - transform.position.x,
+                    Vector2 DirectionF = hit.collider == null ? Vector2.positiveInfinity : new Vector2(hit.transform.position.x - transform.position.x,
                         hit.transform.position.y - transform.position.y);
 
                     float f = DirectionF.magnitude;
@@ -239,9 +239,9 @@ public class N_CloseCombatScript : MonoBehaviour
                      RandAngle = Random.Range(0,365);
                      RandVector = new Vector2(Mathf.Cos(RandAngle * Mathf.Deg2Rad),Mathf.Sin(RandAngle * Mathf.Deg2Rad));
                      RandVector = RandVector.normalized;
-                     hit = Physics2D.Raycast( transform.position,  RandVector,Layer);
+                     hit = Physics2D.Raycast( transform.position,  RandVector, Mathf.Infinity, Layer);
 
-                     RandVector *=Random.Range(1,(hit.transform.position-transform.position).magnitude);  
+                     RandVector *=Random.Range(1, hit.collider != null ? (hit.transform.position-transform.position).magnitude : 1);  
 
                      RandPosition = new Vector2(transform.position.x, transform.position.y) + RandVector;
 

@@ -82,9 +82,9 @@ public class RangedCombatScript : MonoBehaviour
         directionplayer /= DistancePlayer;
 
 
-        hit = Physics2D.Raycast(Mob.transform.position, directionplayer, Layer);
+        hit = Physics2D.Raycast(Mob.transform.position, directionplayer, Mathf.Infinity, Layer);
 
-        if (hit.collider.tag == "Player")
+        if (hit.collider != null && hit.collider.tag == "Player")
         {
             if (DistancePlayer >= 10f)
             {
@@ -101,7 +101,7 @@ public class RangedCombatScript : MonoBehaviour
 
                 Moob.MovePosition(Moob.position - directionplayer * speed * Time.fixedDeltaTime);
             }
-            else
+            else if (DistancePlayer < 10f)
             {
                 anim.SetBool("Run", false);
             }
