@@ -18,7 +18,7 @@ public class MainPlayer : MonoBehaviour
 
     int Watering_Can;
 
-    string str, s;
+    string str, word;
     public Image Image_Helath;
     public Image Image_Energy;
     public Text Text_Health;
@@ -34,7 +34,7 @@ public class MainPlayer : MonoBehaviour
         Text_Energy.text = Convert.ToString(Energy);
         MaxHealth = GetComponent<Have_Health>().Health;
         Text_Health.text = Convert.ToString(MaxHealth);
-        Watering_Can = ReadFile(Convert.ToString("Watering_Can"));
+        Watering_Can = ReadFile("Watering_Can");
         Text_Watering_Can.text = Convert.ToString(Watering_Can);
         Animator = GetComponent<Animator>();
     }
@@ -63,10 +63,10 @@ public class MainPlayer : MonoBehaviour
             {
                 if (str[i] != ' ')
                 {
-                    s += str[i];
+                    word += str[i];
                 }else
                 {
-                    if (s == Kode)
+                    if (word == Kode)
                     {
                         IsCode = true;
                         LinesInFile[line] = Kode + " " + number;
@@ -74,10 +74,10 @@ public class MainPlayer : MonoBehaviour
                     {
                         LinesInFile[line] = str;
                     }
-                    s = "";
+                    word = "";
                 }
             }
-            s = "";
+            word = "";
             line += 1;
         }
 
@@ -110,7 +110,7 @@ public class MainPlayer : MonoBehaviour
     private int ReadFile(string Kode)
     {
         bool IsCode = false;
-        int returnn = 0;
+        int number = 0;
 
         StreamReader file = new StreamReader("Save.txt");
 
@@ -120,34 +120,34 @@ public class MainPlayer : MonoBehaviour
             {
                 if (str[i] != ' ')
                 {
-                    s += str[i];
+                    word += str[i];
                 }
                 else
                 {
-                    if (s == Kode)
+                    if (word == Kode)
                     {
                         IsCode = true;
                     }
-                    s = "";
+                    word = "";
                 }
             }
             if(IsCode == true)
             {
-                returnn = Convert.ToInt32(s);
+                number = Convert.ToInt32(word);
             }
             IsCode = false;
-            s = "";
+            word = "";
         }
 
         file.Close();
-        return returnn;
+        return number;
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision.tag == "Portal")
         {
-            WriteSave(Convert.ToString("Watering_Can"), Watering_Can);
+            WriteSave("Watering_Can", Watering_Can);
         }
     }
 
