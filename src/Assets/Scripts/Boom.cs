@@ -12,7 +12,7 @@ public class Boom : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        timer -= (float)Time.deltaTime;
+        timer -= Time.deltaTime;
         if (timer <= 0f)
         {
             Destroy(this.gameObject);

@@ -16,23 +16,23 @@ public class Ak_47 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector2 direction = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - (Vector2)transform.position;
+        Vector2 direction = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
 
         float rotateZ = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
         transform.rotation = Quaternion.Euler(0.0f, 0.0f, rotateZ);
         if (rotateZ < 90 && rotateZ > -90)
         {
-            Vector3 playerScale = transform.localScale;
-            playerScale.y = Mathf.Abs(playerScale.y);
+            Vector3 scale = transform.localScale;
+            scale.y = Mathf.Abs(scale.y);
 
-            transform.localScale = playerScale;
+            transform.localScale = scale;
         }
         else
         {
-            Vector3 playerScale = transform.localScale;
-            playerScale.y = -Mathf.Abs(playerScale.y);
+            Vector3 scale = transform.localScale;
+            scale.y = -Mathf.Abs(scale.y);
 
-            transform.localScale = playerScale;
+            transform.localScale = scale;
         }
 
         if (timeShout <= 0)
