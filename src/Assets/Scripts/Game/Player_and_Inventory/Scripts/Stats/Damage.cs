@@ -13,10 +13,10 @@ public class Have_Damage : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision)
     {
-        Have_Health victiom= collision.GetComponent<Have_Health>();
-        if (victiom!=null)
+        Have_Health victim= collision.GetComponent<Have_Health>();
+        if (victim!=null)
         {
-            victiom.TakeDamage(Damage);
+            victim.TakeDamage(Damage);
         }
        
     }

@@ -11,10 +11,10 @@ public class Items : MonoBehaviour
     {
         if (collision.transform.tag == "Player")
         {
-            MainPlayer victim = collision.GetComponent<MainPlayer>();
-            if (victim != null)
+            MainPlayer player = collision.GetComponent<MainPlayer>();
+            if (player != null)
             {
-                victim.CollectItem(ItemCode);
+                player.CollectItem(ItemCode);
 
             }
 
