@@ -11,6 +11,7 @@ namespace UnityEngine
             this.y = y;
         }
 
+        public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 up => new Vector2(0, 1);
         public static Vector2 positiveInfinity => new Vector2(float.PositiveInfinity, float.PositiveInfinity);
         public float magnitude => Mathf.Sqrt(x * x + y * y);
@@ -61,7 +62,7 @@ namespace UnityEngine
         }
 
         System.Numerics.Quaternion Numerics => new System.Numerics.Quaternion(x, y, z, w);
-        internal static Quaternion identity => new Quaternion(System.Numerics.Quaternion.Identity);
+        public static Quaternion identity => new Quaternion(System.Numerics.Quaternion.Identity);
 
         // Degrees; turns about z, then x, then y.
         public static Quaternion Euler(float x, float y, float z)

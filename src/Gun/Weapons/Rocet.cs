@@ -19,13 +19,13 @@ public class Rocet : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D coll)
     {
-        Instantiate(BOOM, transform.position, Quaternion.Euler(0, 0, 0));
+        Instantiate(BOOM, transform.position, Quaternion.identity);
         Destroy(this.gameObject);
     }
 
     void Update()
     {
-        Rocett.velocity = new Vector3(0, 0, 0);
+        Rocett.velocity = Vector2.zero;
         Rocett.AddRelativeForce(Vector2.up * BuletSpeed);
 
         Direction = transform.up;
@@ -57,7 +57,7 @@ public class Rocet : MonoBehaviour
         TimerToDestroy -= Time.deltaTime;
         if (TimerToDestroy <= 0)
         {
-            Instantiate(BOOM, transform.position, Quaternion.Euler(0, 0, 0));
+            Instantiate(BOOM, transform.position, Quaternion.identity);
             Destroy(this.gameObject);
         }
     }
