@@ -43,30 +43,30 @@ public class CloseCombatScript : MonoBehaviour
         float rotateZ0 = Mathf.Atan2(directionplayer.y, directionplayer.x) * Mathf.Rad2Deg;
         if (rotateZ0 < 90 && rotateZ0 > -90)
         {
-            Vector3 playerScale = transform.localScale;
-            playerScale.x = Mathf.Abs(playerScale.x);
+            Vector3 scale = transform.localScale;
+            scale.x = Mathf.Abs(scale.x);
 
-            transform.localScale = playerScale;
+            transform.localScale = scale;
         
-            playerScale = MobWeapon.transform.localScale;
-            playerScale.y = Mathf.Abs(playerScale.y);
-            playerScale.x = Mathf.Abs(playerScale.x);
+            scale = MobWeapon.transform.localScale;
+            scale.y = Mathf.Abs(scale.y);
+            scale.x = Mathf.Abs(scale.x);
 
-            MobWeapon.transform.localScale = playerScale;
+            MobWeapon.transform.localScale = scale;
 
         }
         else
         {
-            Vector3 playerScale = transform.localScale;
-            playerScale.x = -Mathf.Abs(playerScale.x);
+            Vector3 scale = transform.localScale;
+            scale.x = -Mathf.Abs(scale.x);
 
-            transform.localScale = playerScale;
+            transform.localScale = scale;
         
-            playerScale = MobWeapon.transform.localScale;
-            playerScale.y = -Mathf.Abs(playerScale.y);
-            playerScale.x = -Mathf.Abs(playerScale.x);
+            scale = MobWeapon.transform.localScale;
+            scale.y = -Mathf.Abs(scale.y);
+            scale.x = -Mathf.Abs(scale.x);
 
-            MobWeapon.transform.localScale = playerScale;
+            MobWeapon.transform.localScale = scale;
         }
 
         hit = Physics2D.Raycast(Mob.transform.position, directionplayer, Mathf.Infinity, Layer);

@@ -79,29 +79,29 @@ public class N_CloseCombatScript : MonoBehaviour
         Weapon.transform.rotation = Quaternion.Euler(0.0f, 0.0f, rotateZ);
         if (rotateZ < 90 && rotateZ > -90)
         {
-            Vector3 playerScale = transform.localScale;
-            playerScale.x = Mathf.Abs(playerScale.x);
+            Vector3 scale = transform.localScale;
+            scale.x = Mathf.Abs(scale.x);
 
-            transform.localScale = playerScale;
+            transform.localScale = scale;
         
-            playerScale = Weapon.transform.localScale;
-            playerScale.y = Mathf.Abs(playerScale.y);
-            playerScale.x = Mathf.Abs(playerScale.x);
+            scale = Weapon.transform.localScale;
+            scale.y = Mathf.Abs(scale.y);
+            scale.x = Mathf.Abs(scale.x);
 
-            Weapon.transform.localScale = playerScale;
+            Weapon.transform.localScale = scale;
         }
         else
         {
-            Vector3 playerScale = transform.localScale;
-            playerScale.x = -Mathf.Abs(playerScale.x);
+            Vector3 scale = transform.localScale;
+            scale.x = -Mathf.Abs(scale.x);
 
-            transform.localScale = playerScale;
+            transform.localScale = scale;
         
-            playerScale = Weapon.transform.localScale;
-            playerScale.y = -Mathf.Abs(playerScale.y);
-            playerScale.x = -Mathf.Abs(playerScale.x);
+            scale = Weapon.transform.localScale;
+            scale.y = -Mathf.Abs(scale.y);
+            scale.x = -Mathf.Abs(scale.x);
 
-            Weapon.transform.localScale = playerScale;
+            Weapon.transform.localScale = scale;
         }
         
         
@@ -125,7 +125,6 @@ public class N_CloseCombatScript : MonoBehaviour
         Do = true;
         directionplayer.x = Player.transform.position.x - transform.position.x;
         directionplayer.y = Player.transform.position.y - transform.position.y;
-        float rotateZ = Mathf.Atan2(directionplayer.y, directionplayer.x) * Mathf.Rad2Deg;
 
         hit = Physics2D.Raycast(transform.position, directionplayer, Mathf.Infinity, Layer);
         if (hit.collider != null && hit.collider.tag == "Player")
@@ -167,12 +166,12 @@ public class N_CloseCombatScript : MonoBehaviour
                     Vector2 DirectionF = hit.collider == null ? Vector2.positiveInfinity : new Vector2(hit.transform.position.x - transform.position.x,
                         hit.transform.position.y - transform.position.y);
 
-                    float f = DirectionF.magnitude;
+                    float DistanceToHit = DirectionF.magnitude;
 
                     DirectionF = new Vector2(Filter[i].transform.position.x - transform.position.x,
                         Filter[i].transform.position.y - transform.position.y);
 
-                    if (f > DirectionF.magnitude)
+                    if (DistanceToHit > DirectionF.magnitude)
                     {
                         Goto( Filter[i].transform.position, true, 1);
                         

@@ -54,29 +54,29 @@ public class RangedCombatScript : MonoBehaviour
         float angle = Mathf.Atan2(directionplayer.y, directionplayer.x) * Mathf.Rad2Deg;
         if (angle < 90 && angle > -90)
         {
-            Vector3 playerScale = transform.localScale;
-            playerScale.x = Mathf.Abs(playerScale.x);
+            Vector3 scale = transform.localScale;
+            scale.x = Mathf.Abs(scale.x);
 
-            transform.localScale = playerScale;
+            transform.localScale = scale;
         
-            playerScale = Weapon.transform.localScale;
-            playerScale.y = Mathf.Abs(playerScale.y);
-            playerScale.x = Mathf.Abs(playerScale.x);
+            scale = Weapon.transform.localScale;
+            scale.y = Mathf.Abs(scale.y);
+            scale.x = Mathf.Abs(scale.x);
 
-            Weapon.transform.localScale = playerScale;
+            Weapon.transform.localScale = scale;
         }
         else
         {
-            Vector3 playerScale = transform.localScale;
-            playerScale.x = -Mathf.Abs(playerScale.x);
+            Vector3 scale = transform.localScale;
+            scale.x = -Mathf.Abs(scale.x);
 
-            transform.localScale = playerScale;
+            transform.localScale = scale;
         
-            playerScale = Weapon.transform.localScale;
-            playerScale.y = -Mathf.Abs(playerScale.y);
-            playerScale.x = -Mathf.Abs(playerScale.x);
+            scale = Weapon.transform.localScale;
+            scale.y = -Mathf.Abs(scale.y);
+            scale.x = -Mathf.Abs(scale.x);
 
-            Weapon.transform.localScale = playerScale;
+            Weapon.transform.localScale = scale;
         }
 
         directionplayer /= DistancePlayer;
